@@ -1,0 +1,14 @@
+namespace ElraRix
+{
+    /// <summary>
+    /// Holds the status and error_code fields read from the order server's JSON reply.
+    /// </summary>
+    public class Orders
+    {
+        /// <summary>
+        /// A value of "ERROR" triggers the error message box when not in debug mode.
+        /// </summary>
+        public string status { get; set; }
+        public string error_code { get; set; }
+    }
+}
