@@ -1,0 +1,176 @@
+// Stand-in for the Payworks PayClient SDK, which no registry serves: the types and members that ElraRix
+// calls. It talks to the pay server at the host and port it is given, JSON objects one a line over TCP.
+// Calls run one at a time on the client's own thread, in the order made, and so do their callbacks; a
+// call made from inside a callback runs at once.
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Payworks.PayClient.Devices;
+using Payworks.PayClient.Errors;
+using Payworks.PayClient.Processes;
+using Payworks.PayClient.Transactions;
+using Payworks.PayClient.Transactions.Actions;
+using Payworks.PayClient.Transactions.Process;
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace Payworks.PayClient
+{
+    public enum Environment { MOCK, TEST, LIVE }
+
+    public enum Currency { USD, EUR }
+
+    public class PosClient
+    {
+        private readonly string host;
+        private readonly int port;
+        private readonly BlockingCollection<Action> calls = new BlockingCollection<Action>();
+        private readonly Thread worker;
+        private TcpClient connection;
+        private StreamReader reader;
+        private StreamWriter writer;
+
+        public PosClient(string host, int port)
+        {
+            this.host = host;
+            this.port = port;
+            worker = new Thread(() =>
+            {
+                foreach (Action call in calls.GetConsumingEnumerable())
+                    call();
+            }) { IsBackground = true };
+            worker.Start();
+        }
+
+        public void ConnectAndLogin(string merchantIdentifier, string merchantSecret, Environment environment, Action<List<Device>, Error> completed)
+        {
+            Run(() =>
+            {
+                JObject reply = Request(new JObject
+                {
+                    ["type"] = "login",
+                    ["merchantIdentifier"] = merchantIdentifier,
+                    ["merchantSecret"] = merchantSecret,
+                    ["environment"] = environment.ToString()
+                });
+                if (reply["error"] != null)
+                    completed(null, ToError(reply));
+                else
+                    completed(reply["devices"].Select(d => new Device { Identifier = (string)d["identifier"] }).ToList(), null);
+            });
+        }
+
+        public TransactionModule GetTransactionModule()
+        {
+            return new TransactionModule(this);
+        }
+
+        public void Disconnect(Action<Error> completed)
+        {
+            Run(() =>
+            {
+                JObject reply = connection == null ? new JObject() : Request(new JObject { ["type"] = "logout" }, false);
+                connection?.Close();
+                connection = null;
+                completed(reply["error"] != null ? ToError(reply) : null);
+            });
+        }
+
+        internal void Run(Action call)
+        {
+            if (Thread.CurrentThread == worker)
+                call();
+            else
+                calls.Add(call);
+        }
+
+        internal void Charge(Device device, TransactionParameters parameters,
+            Action<Transaction, TransactionProcessDetails, bool> statusChanged,
+            Action<Transaction, TransactionProcessDetails, Error> completed)
+        {
+            var details = new TransactionProcessDetails();
+            JObject reply = Request(new JObject
+            {
+                ["type"] = "charge",
+                ["device"] = device.Identifier,
+                ["amount"] = parameters.Amount,
+                ["currency"] = parameters.Currency.ToString(),
+                ["subject"] = parameters.Subject,
+                ["customIdentifier"] = parameters.CustomIdentifier
+            });
+            for (; (string)reply["type"] == "status"; reply = Request(null))
+            {
+                details = new TransactionProcessDetails
+                {
+                    Information = reply["information"].Select(i => (string)i).ToArray(),
+                    TransactionStateDetails = (string)reply["state"]
+                };
+                statusChanged(null, details, true);
+            }
+            if (reply["error"] != null)
+                completed(null, details, ToError(reply));
+            else
+                completed(new Transaction(reply), details, null);
+        }
+
+        /// <summary>
+        /// Sends the request, if any, and reads the next reply; a server that can't be reached or
+        /// drops the connection answers as an error.
+        /// </summary>
+        private JObject Request(JObject request, bool replied = true)
+        {
+            try
+            {
+                if (connection == null)
+                {
+                    connection = new TcpClient(host, port);
+                    reader = new StreamReader(connection.GetStream());
+                    writer = new StreamWriter(connection.GetStream()) { AutoFlush = true };
+                }
+                if (request != null)
+                    writer.WriteLine(request.ToString(Formatting.None));
+                if (!replied)
+                    return new JObject();
+                return JObject.Parse(reader.ReadLine() ?? throw new IOException("The pay server closed the connection."));
+            }
+            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
+            {
+                connection?.Close();
+                connection = null;
+                return new JObject { ["error"] = new JObject { ["type"] = "SERVER_UNAVAILABLE", ["developerMessage"] = e.Message } };
+            }
+        }
+
+        private static Error ToError(JObject reply)
+        {
+            JToken error = reply["error"];
+            if ((string)error["type"] == "SERVER_UNAVAILABLE")
+                return new Error((string)error["type"], "Check your internet connection", (string)error["developerMessage"]);
+            return new Error((string)error["type"], (string)error["message"], (string)error["message"]);
+        }
+    }
+
+    public class TransactionModule
+    {
+        private readonly PosClient client;
+
+        internal TransactionModule(PosClient client)
+        {
+            this.client = client;
+        }
+
+        public IInteractiveProcess StartTransaction(Device device, TransactionParameters transactionParameters,
+            TransactionProcessParameters processParameters,
+            Action<Transaction, TransactionProcessDetails, bool> statusChanged,
+            Action<ActionType> actionRequired,
+            Action<Transaction, TransactionProcessDetails, Error> completed)
+        {
+            client.Run(() => client.Charge(device, transactionParameters, statusChanged, completed));
+            return new TransactionProcess();
+        }
+    }
+}
