@@ -141,16 +141,17 @@ namespace Payworks.PayClient
             {
                 connection?.Close();
                 connection = null;
-                return new JObject { ["error"] = new JObject { ["type"] = "SERVER_UNAVAILABLE", ["developerMessage"] = e.Message } };
+                return new JObject
+                {
+                    ["error"] = new JObject { ["type"] = "SERVER_UNAVAILABLE", ["message"] = "Check your internet connection", ["developerMessage"] = e.Message }
+                };
             }
         }
 
         private static Error ToError(JObject reply)
         {
             JToken error = reply["error"];
-            if ((string)error["type"] == "SERVER_UNAVAILABLE")
-                return new Error((string)error["type"], "Check your internet connection", (string)error["developerMessage"]);
-            return new Error((string)error["type"], (string)error["message"], (string)error["message"]);
+            return new Error((string)error["type"], (string)error["message"], (string)error["developerMessage"] ?? (string)error["message"]);
         }
     }
 
