@@ -63,19 +63,21 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void PaymentOnTheConfiguredTerminalIsReportedAndLogged()
+        [Theory]
+        [InlineData("EUR")]
+        [InlineData("GBP")]
+        public void PaymentOnTheConfiguredTerminalIsReportedAndLogged(string currency)
         {
             using (var run = new Run())
             {
                 File.WriteAllText(run.Installation.At("devices.txt"), "{4d36e978-e325-11ce-bfc1-08002be10318} USB Serial Device (COM4)\n");
-                Output elraRix = run.ElraRix("pay:merchant,secret,12.50,EUR,USB,Order 1001,KEY,1001,7");
+                Output elraRix = run.ElraRix("pay:merchant,secret,12.50," + currency + ",USB,Order 1001,KEY,1001,7");
                 Assert.True(elraRix.Process.WaitForExit(60000), elraRix.Text);
 
                 Assert.Contains("USB port changed to COM4", elraRix.Text);
                 Assert.Contains("port: COM4", File.ReadAllText(run.Installation.At("mpos.payserver/server/config.yaml")));
-                Assert.Contains("\"type\":\"charge\",\"device\":\"terminal-2\",\"amount\":12.5,\"currency\":\"EUR\",\"subject\":\"Order 1001\",\"customIdentifier\":\"1001_7\"", run.PayServer.Text);
-                Assert.Contains("Amount: 12.50 EUR\n", elraRix.Text);
+                Assert.Contains("\"type\":\"charge\",\"device\":\"terminal-2\",\"amount\":12.5,\"currency\":\"" + currency + "\",\"subject\":\"Order 1001\",\"customIdentifier\":\"1001_7\"", run.PayServer.Text);
+                Assert.Contains("Amount: 12.50 " + currency + "\n", elraRix.Text);
                 Assert.Contains("Subject: Order 1001\n", elraRix.Text);
                 string transactionID = Regex.Match(elraRix.Text, "Transaction identifier: (\\w+)").Groups[1].Value;
                 Assert.NotEmpty(transactionID);

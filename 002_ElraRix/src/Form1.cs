@@ -153,6 +153,21 @@ namespace ElraRix
                 env = Payworks.PayClient.Environment.LIVE;
             }
 
+            // Disconnecting the Client SDK, once the login fails or the transaction completes
+            Action disconnect = () => pos.Disconnect((Payworks.PayClient.Errors.Error error) =>
+            {
+                if (error != null)
+                {
+                //we failed to disconnect
+                    Set_Processing_Message(error.Message + "\r\n" + error.Type);
+                    if (Payworks_Service_Status() != "Running")
+                    {
+                        Set_Processing_Message(Payworks_Service_Status() + "\r\n" + error.Message);
+                    }
+
+                }
+            });
+
             pos.ConnectAndLogin(merchantIdentifier, merchantSecret, env, (System.Collections.Generic.List<Device> devices, Payworks.PayClient.Errors.Error error) =>
             {
                 if (error != null)
@@ -163,6 +178,7 @@ namespace ElraRix
                     {
                         Set_Processing_Message(Payworks_Service_Status());
                     }
+                    disconnect();
                     return;
                 }
                 else
@@ -186,7 +202,7 @@ namespace ElraRix
 
                     // Charge Amount and Currency
                     TransactionParameters txParams = new TransactionParameters.Builder()
-                    .Charge(System.Convert.ToDecimal(amount), lblCurrency.Text == "USD" ? Currency.USD : Currency.EUR)
+                    .Charge(System.Convert.ToDecimal(amount), (Currency)Enum.Parse(typeof(Currency), lblCurrency.Text))
                     .Subject(subject)
                     .CustomIdentifier(orderID + "_" + payID)
                     .Build();
@@ -245,6 +261,7 @@ namespace ElraRix
                                 Set_Processing_Message(Payworks_Service_Status() + "\r\n" + errors.Message);
                             }
 
+                            disconnect();
                             return;
                         }
                         else
@@ -324,26 +341,12 @@ namespace ElraRix
                                     Set_Processing_Message(Payworks_Service_Status());
                                 }
                             }
+                            disconnect();
                             // Exiting fires FormClosing, which sends the result to the order
                             // server and writes the log.
                             Application.Exit();
                         }
                     });
-                }
-            });
-
-            // Disconnecting the Client SDK
-            pos.Disconnect((Payworks.PayClient.Errors.Error error) =>
-            {
-                if (error != null)
-                {
-                //we failed to disconnect
-                    Set_Processing_Message(error.Message + "\r\n" + error.Type);
-                    if (Payworks_Service_Status() != "Running")
-                    {
-                        Set_Processing_Message(Payworks_Service_Status() + "\r\n" + error.Message);
-                    }
-
                 }
             });
 
@@ -422,6 +425,8 @@ namespace ElraRix
                 Stream dataStream = httpResponse.GetResponseStream();
                 StreamReader reader = new StreamReader(dataStream);
                 string result = reader.ReadToEnd();
+                reader.Close();
+                httpResponse.Close();
                 var js = Newtonsoft.Json.JsonConvert.DeserializeObject<RootObject>(result);
                 // Throws if the body has no "orders" object; the catch then records the exception
                 // message instead.
@@ -473,7 +478,7 @@ namespace ElraRix
         {
             try
             {
-                System.Net.Sockets.TcpClient tcpClient = new System.Net.Sockets.TcpClient("localhost", port);
+                System.Net.Sockets.TcpClient tcpClient = new System.Net.Sockets.TcpClient();
                 tcpClient.Connect("localhost", port);
                 tcpClient.Close();
                 return true;

@@ -1,7 +1,7 @@
 // Stand-in for the Payworks PayClient SDK, which no registry serves: the types and members that ElraRix
 // calls. It talks to the pay server at the host and port it is given, JSON objects one a line over TCP.
-// Calls run one at a time on the client's own thread, in the order made, and so do their callbacks; a
-// call made from inside a callback runs at once.
+// Calls return at once and run one at a time on the client's own thread, in the order made, and so do
+// their callbacks; a call made from inside a callback runs after the calls made before it.
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Payworks.PayClient.Devices;
@@ -22,14 +22,22 @@ namespace Payworks.PayClient
 {
     public enum Environment { MOCK, TEST, LIVE }
 
-    public enum Currency { USD, EUR }
+    /// <summary>The ISO 4217 codes of the currencies that the regions known to .NET use.</summary>
+    public enum Currency
+    {
+        AED, AFN, ALL, AMD, ARS, AUD, AZN, BAM, BDT, BGN, BHD, BND, BOB, BRL, BWP, BYN, BZD, CAD, CDF, CHF,
+        CLP, CNY, COP, CRC, CUP, CZK, DKK, DOP, DZD, EGP, ERN, ETB, EUR, GBP, GEL, GTQ, HKD, HNL, HRK, HTG,
+        HUF, IDR, ILS, INR, IQD, IRR, ISK, JMD, JOD, JPY, KES, KGS, KHR, KRW, KWD, KZT, LAK, LBP, LKR, LYD,
+        MAD, MDL, MKD, MMK, MNT, MOP, MXN, MYR, NGN, NIO, NOK, NPR, NZD, OMR, PAB, PEN, PHP, PKR, PLN, PYG,
+        QAR, RON, RSD, RUB, RWF, SAR, SEK, SGD, SOS, SYP, THB, TJS, TMT, TND, TRY, TTD, TWD, UAH, USD, UYU,
+        UZS, VEF, VND, XAF, XOF, YER, ZAR
+    }
 
     public class PosClient
     {
         private readonly string host;
         private readonly int port;
         private readonly BlockingCollection<Action> calls = new BlockingCollection<Action>();
-        private readonly Thread worker;
         private TcpClient connection;
         private StreamReader reader;
         private StreamWriter writer;
@@ -38,12 +46,11 @@ namespace Payworks.PayClient
         {
             this.host = host;
             this.port = port;
-            worker = new Thread(() =>
+            new Thread(() =>
             {
                 foreach (Action call in calls.GetConsumingEnumerable())
                     call();
-            }) { IsBackground = true };
-            worker.Start();
+            }) { IsBackground = true }.Start();
         }
 
         public void ConnectAndLogin(string merchantIdentifier, string merchantSecret, Environment environment, Action<List<Device>, Error> completed)
@@ -82,10 +89,7 @@ namespace Payworks.PayClient
 
         internal void Run(Action call)
         {
-            if (Thread.CurrentThread == worker)
-                call();
-            else
-                calls.Add(call);
+            calls.Add(call);
         }
 
         internal void Charge(Device device, TransactionParameters parameters,
