@@ -182,10 +182,10 @@ namespace PayworksConfiguration
             var payworks = ConfigurationManager.AppSettings["VBOPAYSERVICENAME"];//get the service name
             // The service is matched by a name containing the configured text, not equal to it, so
             // any service whose name includes it counts as installed.
-            var Installed = ServiceController.GetServices().FirstOrDefault(serv => serv.ServiceName.Contains(payworks));//check if service exists
+            var installedService = ServiceController.GetServices().FirstOrDefault(serv => serv.ServiceName.Contains(payworks));//check if service exists
 
             string batchFileName=string.Empty;
-            if (Installed == null)
+            if (installedService == null)
             {
                 batchFileName= ConfigurationManager.AppSettings["INSTALLSERVICEBATCH"];// get the service installation batch file name
             }
@@ -208,16 +208,15 @@ namespace PayworksConfiguration
 
             try
             {
-                Process BatchFile = new Process();
+                Process batchProcess = new Process();
                 ProcessStartInfo processInfo = new ProcessStartInfo();
                 processInfo.FileName = batchFile;
-                BatchFile.StartInfo = processInfo;
-                BatchFile.Start();
+                batchProcess.StartInfo = processInfo;
+                batchProcess.Start();
                 // Waiting here keeps the batch file edited until the install or restart has
                 // finished, and the restore happens only after that.
-                BatchFile.WaitForExit();
-                var exitCode = BatchFile.ExitCode;
-                BatchFile.Close();
+                batchProcess.WaitForExit();
+                batchProcess.Close();
 
             }
             catch (Exception ex)
@@ -261,10 +260,10 @@ namespace PayworksConfiguration
                     {
                         if (lines[i].Contains("goto"))
                         {
-                            string[] parameters1 = lines[i].Split(' ');
+                            string[] nextParameters = lines[i].Split(' ');
                             // The target is the word right after "goto"; words are split on single
                             // spaces, so extra spaces or tabs shift the positions.
-                            parameters[Array.IndexOf(parameters, "goto") + 1] = parameters1[Array.IndexOf(parameters1, "goto") + 1];
+                            parameters[Array.IndexOf(parameters, "goto") + 1] = nextParameters[Array.IndexOf(nextParameters, "goto") + 1];
                             break;
                         }
                     }
@@ -294,8 +293,8 @@ namespace PayworksConfiguration
             var payworks = ConfigurationManager.AppSettings["VBOPAYSERVICENAME"];//get the service name
             // Uses the same "contains" match as installPayworksService, so both agree on whether
             // the service exists.
-            var Installed = ServiceController.GetServices().FirstOrDefault(serv => serv.ServiceName.Contains(payworks));// check if the PayworkServerService is installed
-            if (Installed != null)
+            var installedService = ServiceController.GetServices().FirstOrDefault(serv => serv.ServiceName.Contains(payworks));// check if the PayworkServerService is installed
+            if (installedService != null)
             {
                 return true;
             }
