@@ -55,15 +55,12 @@ namespace ElraRix
         {
             InitializeComponent();
             FormClosing += Form1_FormClosing;
-            string[] getMessage = new string[] { };
-            string[] Message = new string[] { };
-
             // Initilizing the variables
-            getMessage = args[0].Split(':');// Gets the Message from RENTELIX
+            string[] messageParts = args[0].Split(':');// Gets the Message from RENTELIX
             // The launch argument is split once on ':' and the part after the first colon on ',';
             // a colon inside any field cuts off the rest, and fewer than nine comma fields makes
             // an index below throw from the constructor.
-            Message = getMessage[1].Split(',');
+            string[] Message = messageParts[1].Split(',');
 
             // Setting up variables for transaction
             merchantIdentifier = Message[0];
@@ -454,7 +451,7 @@ namespace ElraRix
             {
 
                 // Keeps the same key layout as a successful reply so log lines stay uniform.
-                apiException = "status=,error_code=,httpResponse=" + ex.Message.ToString();
+                apiException = "status=,error_code=,httpResponse=" + ex.Message;
                 MessageBox.Show(ex.Message, "RENTELIX Exception");
             }
             finally
@@ -535,8 +532,7 @@ namespace ElraRix
         /// </summary>
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            string zenleDexResponse = String.Empty;
-            zenleDexResponse =
+            string zenleDexResponse =
                   "TransactionID: " + transID
                 + "\r\nOrderID: " + orderID
                 + "\r\nPayID: " + payID
@@ -553,17 +549,17 @@ namespace ElraRix
         {
             StreamWriter outputFile;
             // The log lives under the user's Documents folder in a Payworks subfolder.
-            string newFile = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\Payworks";
-            if (!Directory.Exists(newFile))
+            string logFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\Payworks";
+            if (!Directory.Exists(logFolder))
             {
-                Directory.CreateDirectory(newFile);
+                Directory.CreateDirectory(logFolder);
                 // Only when the folder is new is the file created fresh; otherwise entries are
                 // appended.
-                outputFile = new StreamWriter(newFile + @"\logfile.txt");
+                outputFile = new StreamWriter(logFolder + @"\logfile.txt");
             }
             else
             {
-                outputFile = File.AppendText(newFile + @"\logfile.txt");
+                outputFile = File.AppendText(logFolder + @"\logfile.txt");
             }
             outputFile.WriteLine("Data Time: " + System.DateTime.Now);
             outputFile.WriteLine("Exception: " + exception);
