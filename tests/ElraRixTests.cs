@@ -63,11 +63,11 @@ namespace Tests
             }
         }
 
-        [Theory]
-        [InlineData("EUR")]
-        [InlineData("GBP")]
-        public void PaymentOnTheConfiguredTerminalIsReportedAndLogged(string currency)
+        [Fact]
+        public void PaymentOnTheConfiguredTerminalIsReportedAndLogged()
         {
+            // A currency other than USD and EUR, so a charge made in a fixed currency shows.
+            string currency = "GBP";
             using (var run = new Run())
             {
                 File.WriteAllText(run.Installation.At("devices.txt"), "{4d36e978-e325-11ce-bfc1-08002be10318} USB Serial Device (COM4)\n");
